@@ -77,12 +77,13 @@ namespace ClassLibraryWave.Tests
             wave.Show(chart);
 
             var x = chart.Series[2].Points.Select(p => p.XValue).ToArray();
+            double[] y0 = Y(chart, 0), y1 = Y(chart, 1), y2 = Y(chart, 2);
             Assert.Equal(40 * 4 + 1, x.Length);
             for (int i = 0; i < x.Length; i++)
             {
-                Assert.Equal(Math.Cos(k * x[i] - w) + 3 * H, Y(chart, 0)[i], 9);
-                Assert.Equal(Math.Cos(k * x[i] + w) + 2 * H, Y(chart, 1)[i], 9);
-                Assert.Equal(2 * Math.Cos(k * x[i]) * Math.Cos(w), Y(chart, 2)[i], 9);
+                Assert.Equal(Math.Cos(k * x[i] - w) + 3 * H, y0[i], 9);
+                Assert.Equal(Math.Cos(k * x[i] + w) + 2 * H, y1[i], 9);
+                Assert.Equal(2 * Math.Cos(k * x[i]) * Math.Cos(w), y2[i], 9);
             }
         }
 
@@ -96,15 +97,16 @@ namespace ClassLibraryWave.Tests
             wave.Show(chart);
 
             var x = chart.Series[3].Points.Select(p => p.XValue).ToArray();
+            double[] y0 = Y(chart, 0), y1 = Y(chart, 1), y2 = Y(chart, 2), y3 = Y(chart, 3);
             Assert.Equal(40 * 8 + 1, x.Length);
             for (int i = 0; i < x.Length; i++)
             {
                 double z1 = Math.Cos(k * x[i] - w * 3), z2 = Math.Cos(1.2 * k * x[i] - 1.2 * w * 3);
-                Assert.Equal(z1 + 3 * H, Y(chart, 0)[i], 9);
-                Assert.Equal(z2 + 2 * H, Y(chart, 1)[i], 9);
-                Assert.Equal(z1 + z2, Y(chart, 2)[i], 9);
-                Assert.Equal(2 * Math.Cos(0.1 * k * x[i] - 0.1 * w * 3), Y(chart, 3)[i], 9);
-                Assert.True(Math.Abs(Y(chart, 2)[i]) <= Math.Abs(Y(chart, 3)[i]) + 1e-9);
+                Assert.Equal(z1 + 3 * H, y0[i], 9);
+                Assert.Equal(z2 + 2 * H, y1[i], 9);
+                Assert.Equal(z1 + z2, y2[i], 9);
+                Assert.Equal(2 * Math.Cos(0.1 * k * x[i] - 0.1 * w * 3), y3[i], 9);
+                Assert.True(Math.Abs(y2[i]) <= Math.Abs(y3[i]) + 1e-9);
             }
         }
 
@@ -150,13 +152,14 @@ namespace ClassLibraryWave.Tests
             wave.Calc(0);
             wave.Show(chart);
 
-            double b = Y(chart, 0).Max();
+            double[] y0 = Y(chart, 0), y1 = Y(chart, 1), y2 = Y(chart, 2), y3 = Y(chart, 3);
+            double b = y0.Max();
             double sinh = Math.Sinh(k * d), cosh = Math.Cosh(k * d);
             double c = 3.0 / 16.0 * (1 + 8 * Math.Pow(cosh, 6)) / Math.Pow(sinh, 6);
             Assert.True(b < H / 2);
             Assert.Equal(H / 2 - 2 * (Math.PI / L) * (Math.PI / L) * b * b * b * c, b, 2);
             for (int i = 0; i < 81; i++)
-                Assert.Equal(Y(chart, 0)[i] + Y(chart, 1)[i] - 2 * H + Y(chart, 2)[i] - H, Y(chart, 3)[i], 9);
+                Assert.Equal(y0[i] + y1[i] - 2 * H + y2[i] - H, y3[i], 9);
         }
 
         [Fact]

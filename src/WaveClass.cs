@@ -169,7 +169,7 @@ namespace ClassLibraryWave
             {
                 // Start depths are spaced evenly from the surface (0) down to the bottom (-d). For
                 // example, nTraj = 5 and d = 10 gives 0, -2.5, -5, -7.5, -10.
-                z0[i] = - i * d / (nTraj - 1);
+                z0[i] = - i * d / Math.Max(nTraj - 1, 1);
             }
         }
 
@@ -521,7 +521,7 @@ namespace ClassLibraryWave
 
             for (int i = 0; i < nTraj; i++)
             {
-                z0[i] = -i * d / (nTraj - 1);
+                z0[i] = -i * d / Math.Max(nTraj - 1, 1);
             }
         }
 

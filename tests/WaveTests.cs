@@ -65,6 +65,13 @@ namespace ClassLibraryWave.Tests
             wave.CalcTraj(7.9);
             wave.ShowTraj(chart);
             Assert.All(Enumerable.Range(1, 5), i => Assert.Empty(chart.Series[i].Points));
+
+            // One trajectory, as the comment on SetTraj suggests for Airy waves, starts at the surface.
+            wave.SetTraj(0.25, 1);
+            wave.CalcTraj(0);
+            wave.ShowTraj(chart);
+            Assert.Equal(10 - 1 / Math.Tanh(k * d), chart.Series[1].Points[0].XValue, 9);
+            Assert.Equal(0, chart.Series[1].Points[0].YValues[0], 9);
         }
 
         [Fact]
@@ -186,6 +193,16 @@ namespace ClassLibraryWave.Tests
 
             for (int n = 2; n < 50 * T * 10; n++) wave.ShowTraj(chart);
             Assert.Empty(chart.Series[3].Points);
+
+            // One trajectory starts at the surface, where the first of five started.
+            var surface = chart.Series[3];
+            wave.CalcTraj(0);
+            wave.ShowTraj(chart);
+            wave.SetTraj(0.25, 1);
+            wave.CalcTraj(0);
+            wave.ShowTraj(chart);
+            Assert.Equal(surface.Points[0].XValue, surface.Points[1].XValue, 9);
+            Assert.Equal(surface.Points[0].YValues[0], surface.Points[1].YValues[0], 9);
         }
     }
 }

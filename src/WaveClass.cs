@@ -313,7 +313,7 @@ namespace ClassLibraryWave
 
             for(int i = 0; i < nDim; i++)
             {
-                x[i] = x[i] = dx * i;
+                x[i] = dx * i;
                 // z1 and z2 each use amplitude H/2, so the group peaks at H where the two waves
                 // are in phase.
                 z1[i] = 0.5 * this.Height * Math.Cos(k * x[i] - w * t); 

@@ -67,10 +67,10 @@ namespace ClassLibraryWave
         public abstract void Calc(double t);
         //画 t时刻 的波形
         //     chart       绘制图形的 chart1
-        public abstract void Show(System.Windows.Forms.DataVisualization.Charting.Chart chart1);
+        public abstract void Show(Chart chart1);
         //画 粒子轨迹
         //     chart       绘制图形的 chart1
-        public abstract void ShowTraj(System.Windows.Forms.DataVisualization.Charting.Chart chart1);
+        public abstract void ShowTraj(Chart chart1);
 
         //设置作为粒子运动开始位置的轨迹
         //     x0          横坐标 相对于中心位置的 距离 除以 波长 (头中心尾 : -0.25, 0, +0.25 波长)

@@ -481,8 +481,8 @@ namespace ClassLibraryWave
                 double sinhk = Math.Sinh(k * (z0[i] + d));
                 double sinhkd = Math.Sinh(k * d);
 
-                var sin2k = Math.Pow(sinhkd, 2);
-                var sin4k = Math.Pow(sin2k, 2);
+                var sinhkdSquared = Math.Pow(sinhkd, 2);
+                var sinhkdFourth = Math.Pow(sinhkdSquared, 2);
 
                 double cosh2k = Math.Cosh(2 * k * (z0[i] + d));
                 double sinh2k = Math.Sinh(2 * k * (z0[i] + d));
@@ -499,9 +499,9 @@ namespace ClassLibraryWave
                 // Unlike the linear orbit, the last term grows linearly with t (mass-transport
                 // drift), so the Stokes path does not close and the particle creeps forward each
                 // period.
-                xt[i] = x0 - a * coshk / sinhkd * Math.Sin(theta) - a * Math.PI / 2 * ka * (1 / sin2k) * (-0.5 + 0.75 * cosh2k / sin2k) * Math.Sin(2 * theta) 
-                    + Math.PI * Math.PI / 2 * ka * ka * c * (cosh2k / sin2k) * t;
-                zt[i] = z0[i] + a * sinhk / sinhkd * Math.Cos(theta) - H / 2 * (3 * Math.PI / 8) * ka * (sinh2k / sin4k) * Math.Cos(2 * theta);
+                xt[i] = x0 - a * coshk / sinhkd * Math.Sin(theta) - a * Math.PI / 2 * ka * (1 / sinhkdSquared) * (-0.5 + 0.75 * cosh2k / sinhkdSquared) * Math.Sin(2 * theta) 
+                    + Math.PI * Math.PI / 2 * ka * ka * c * (cosh2k / sinhkdSquared) * t;
+                zt[i] = z0[i] + a * sinhk / sinhkd * Math.Cos(theta) - H / 2 * (3 * Math.PI / 8) * ka * (sinh2k / sinhkdFourth) * Math.Cos(2 * theta);
 
             }
         }
